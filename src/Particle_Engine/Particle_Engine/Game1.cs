@@ -25,7 +25,7 @@ namespace ParticleEngine
 
             if (manager.GameState == "Menu")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
                 
                 if (manager.menu != 6)
                 {
@@ -195,7 +195,7 @@ namespace ParticleEngine
 
             if (manager.GameState == "Upgrades")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXbackgroundWires, new Rectangle(0, 0, screenWidth, screenHeight), Color.White);
             
@@ -643,7 +643,7 @@ namespace ParticleEngine
 
             if (manager.GameState == "Mission")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
 
 
@@ -680,7 +680,7 @@ namespace ParticleEngine
 
             if (manager.GameState == "Debriefing")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
 
 
@@ -726,7 +726,7 @@ namespace ParticleEngine
 
             if (manager.GameState == "Outfit")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXbackgroundWires, new Rectangle(0, 0, screenWidth, screenHeight), Color.White);
 
@@ -1123,7 +1123,7 @@ namespace ParticleEngine
 
 
 
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXfade, new Rectangle(0, 0, screenWidth,screenHeight), new Color( 255,255,255,180));
                 
@@ -1382,13 +1382,13 @@ namespace ParticleEngine
 
             if (manager.GameState == "Introduction")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXbackgroundScreen, new Rectangle(0, 0, screenWidth, screenHeight), Color.White);
 
                 spriteBatch.End();
 
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null);
 
                 spriteBatch.DrawString(spriteFont1, manager.introGameText, new Vector2(manager.introTextPosition.X + 2, manager.introTextPosition.Y + 2), Color.Black);
                 spriteBatch.DrawString(spriteFont1, manager.introGameText, new Vector2(manager.introTextPosition.X, manager.introTextPosition.Y), manager.introGameTextColor);
@@ -1396,7 +1396,7 @@ namespace ParticleEngine
 
                 spriteBatch.End();
 
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 foreach (Noise n in myNoiseList)
                 {
@@ -1416,7 +1416,7 @@ namespace ParticleEngine
 
             if (manager.GameState == "Unlocked")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
 
 
@@ -1454,7 +1454,7 @@ namespace ParticleEngine
 
             if (manager.GameState == "Controls")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
 
 
@@ -1484,13 +1484,13 @@ namespace ParticleEngine
 
             if (manager.GameState == "LoseGame")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXbackgroundScreen, new Rectangle(0, 0, screenWidth, screenHeight), Color.White);
 
                 spriteBatch.End();
 
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null);
 
                 spriteBatch.DrawString(spriteFont1, manager.introGameText, new Vector2(manager.introTextPosition.X + 2, manager.introTextPosition.Y + 2), Color.Black);
                 spriteBatch.DrawString(spriteFont1, manager.introGameText, new Vector2(manager.introTextPosition.X, manager.introTextPosition.Y), manager.introGameTextColor);
@@ -1498,7 +1498,7 @@ namespace ParticleEngine
 
                 spriteBatch.End();
 
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 foreach (Noise n in myNoiseList)
                 {
@@ -1518,13 +1518,13 @@ namespace ParticleEngine
 
             if (manager.GameState == "WinGame")
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXbackgroundScreen, new Rectangle(0, 0, screenWidth, screenHeight), Color.White);
 
                 spriteBatch.End();
 
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null);
 
                 spriteBatch.DrawString(spriteFont1, manager.introGameText, new Vector2(manager.introTextPosition.X + 2, manager.introTextPosition.Y + 2), Color.Black);
                 spriteBatch.DrawString(spriteFont1, manager.introGameText, new Vector2(manager.introTextPosition.X, manager.introTextPosition.Y), manager.introGameTextColor);
@@ -1532,7 +1532,7 @@ namespace ParticleEngine
 
                 spriteBatch.End();
 
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 foreach (Noise n in myNoiseList)
                 {
@@ -1552,7 +1552,7 @@ namespace ParticleEngine
 
             if (manager.savingGame)
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), new Color( 0,0,0,150));
 
@@ -1564,7 +1564,7 @@ namespace ParticleEngine
 
             if (manager.loadingGame)
             {
-                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, null, null);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null);
 
                 spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), new Color(0, 0, 0, 150));
 
