@@ -32,7 +32,7 @@ namespace OuterWorlds.Tests
             Frames(25);
         }
 
-        public string SaveFile { get { return Path.Combine(SaveFolder, "AlienVAlien", "savegame.sav"); } }
+        public static readonly string SaveFile = Path.Combine(SaveFolder, "AlienVAlien", "savegame.sav");
 
         public Manager Manager { get { return Get<Manager>("manager"); } }
         public SaveData SaveData { get { return Get<SaveData>("saveData"); } }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
@@ -57,7 +58,7 @@ namespace OuterWorlds.Tests
         [Fact]
         public void Job03_NewGameSavesFreshDataAndBriefsMission1()
         {
-            File.Delete(new GameRun(0).SaveFile);
+            File.Delete(GameRun.SaveFile);
             using (GameRun run = new GameRun())
             {
                 run.SaveData.credits = 5;
@@ -71,12 +72,12 @@ namespace OuterWorlds.Tests
                 run.Frames(25);
                 run.Pad.Press(Buttons.A);
                 run.Frames(1);
-                Assert.True(run.Manager.savingGame || File.Exists(run.SaveFile));
+                Assert.True(run.Manager.savingGame || File.Exists(GameRun.SaveFile));
                 run.Pad.Release(Buttons.A);
-                Assert.True(run.Until(() => !run.Manager.savingGame && File.Exists(run.SaveFile)));
+                Assert.True(run.Until(() => !run.Manager.savingGame && File.Exists(GameRun.SaveFile)));
                 Assert.Equal("Mission", run.Manager.GameState);
                 Assert.Equal(1, run.SaveData.level);
-                Assert.Equal(1000, Load(run.SaveFile).credits);
+                Assert.Equal(1000, Load(GameRun.SaveFile).credits);
             }
         }
 
@@ -92,8 +93,8 @@ namespace OuterWorlds.Tests
                 saved.player3currentWeapon = 4;
                 saved.player1ammo = new[] { 0, 1, 2, 3, 4, 5, 6, 7 };
                 saved.HUDhealthPos = new Vector2(0.3f, 0.6f);
-                Directory.CreateDirectory(Path.GetDirectoryName(run.SaveFile));
-                using (Stream stream = File.Create(run.SaveFile))
+                Directory.CreateDirectory(Path.GetDirectoryName(GameRun.SaveFile));
+                using (Stream stream = File.Create(GameRun.SaveFile))
                     new XmlSerializer(typeof(SaveData)).Serialize(stream, saved);
 
                 run.Tap(Buttons.Start, Buttons.DPadDown, Buttons.A);
@@ -112,7 +113,7 @@ namespace OuterWorlds.Tests
                     Assert.Equal(5, run.SaveData.player1ammo[5]);
                     Assert.Equal(new Vector2(0.3f, 0.6f), run.SaveData.HUDhealthPos);
 
-                    File.Delete(run.SaveFile);
+                    File.Delete(GameRun.SaveFile);
                     run.Tap(Buttons.B, Buttons.DPadDown, Buttons.A, Buttons.A);
                     Assert.True(run.Until(() => !run.Manager.loadingGame));
                     Assert.Equal("Introduction", run.Manager.GameState);
@@ -229,7 +230,7 @@ namespace OuterWorlds.Tests
                 run.Tap(Buttons.Y);
                 run.Frames(30);
                 Assert.Equal("Gameplay", run.Manager.GameState);
-                Assert.NotEmpty(run.Get<System.Collections.Generic.List<Foliage>>("myFoliageList"));
+                Assert.NotEmpty(run.Get<List<Foliage>>("myFoliageList"));
                 Assert.NotEmpty(run.Enemies);
                 Assert.Equal(new Vector3(-125, 0, -120), run.Player(1).position);
                 Assert.Equal(new Vector3(-110, 0, -120), run.Player(4).position);
@@ -246,14 +247,18 @@ namespace OuterWorlds.Tests
                 run.ToOutfit();
                 run.ToBattle(new Vector3(100, 0, 100));
                 Vector3 start = run.Player(1).position;
+                run.Pad.Move(Vector2.Zero, 1);
+                run.Frames(30);
                 run.Pad.Move(new Vector2(0, 1), 0);
                 run.Frames(30);
                 run.Pad.Move(Vector2.Zero, 0);
                 run.Frames(2);
                 Camera camera = run.Get<Camera>("camera");
-                Assert.True(run.Player(1).position.Z > start.Z + 1);
-                Assert.True(camera.desiredPosition.Z < run.Player(1).position.Z);
-                Assert.InRange(run.Player(1).timeUnits, 45, 48);
+                Vector2 walked = Flat(run.Player(1).position - start);
+                Vector2 fromCamera = Flat(run.Player(1).position - camera.desiredPosition);
+                Assert.True(walked.Length() > 1 && System.Math.Abs(walked.X) > 0.5f);
+                Assert.True(Vector2.Dot(Vector2.Normalize(walked), Vector2.Normalize(fromCamera)) > 0.9f);
+                Assert.InRange(run.Player(1).timeUnits, 45, 47);
 
                 run.Tap(Buttons.B);
                 Assert.Equal(2, run.Manager.selectedPlayer);
@@ -283,6 +288,10 @@ namespace OuterWorlds.Tests
                 EnemyUnit enemy = run.Enemies[0];
                 enemy.health = 1;
                 Assert.True(run.Until(() => run.Manager.enemiesKilled == 1, 400));
+                Assert.NotEmpty(run.Get<List<Damage>>("myDamageList"));
+                List<PointSprite> sprites = run.Get<List<PointSprite>>("myPointSpriteList");
+                Assert.Contains(sprites, p => p.type == 1);
+                Assert.True(run.Until(() => sprites.Count == 4, 100));
                 Assert.Equal(40, run.SaveData.player1ammo[1]);
                 Assert.Equal(45, run.Player(1).timeUnits);
                 Assert.True(run.Player(1).damageDealt > 0);
@@ -325,10 +334,10 @@ namespace OuterWorlds.Tests
                 Assert.True(run.Until(() => run.Manager.GameState == "Debriefing", 300, true));
                 Assert.Equal(1, run.Manager.winCondition);
                 Assert.Equal(180, run.Manager.creditsGained);
-                File.Delete(run.SaveFile);
+                File.Delete(GameRun.SaveFile);
                 run.Tap(Buttons.A);
-                Assert.True(run.Until(() => File.Exists(run.SaveFile) && run.Manager.GameState == "Mission"));
-                SaveData saved = Load(run.SaveFile);
+                Assert.True(run.Until(() => File.Exists(GameRun.SaveFile) && run.Manager.GameState == "Mission"));
+                SaveData saved = Load(GameRun.SaveFile);
                 Assert.Equal(2, saved.level);
                 Assert.Equal(1180, saved.credits);
                 Assert.Equal(2, saved.upgradeCredits);
@@ -357,6 +366,11 @@ namespace OuterWorlds.Tests
                 Assert.Equal(1, run.SaveData.level);
                 Assert.Equal(1000, run.SaveData.credits);
             }
+        }
+
+        static Vector2 Flat(Vector3 v)
+        {
+            return new Vector2(v.X, v.Z);
         }
 
         static SaveData Load(string file)
