@@ -14,25 +14,24 @@ namespace OuterWorlds.Tests
 {
     /// <summary>
     /// The game as Program.cs starts it, with the controller stand-in plugged in, driven one update a frame.
-    /// The storage device's folder is a fresh one of this run.
+    /// The storage device's folder is a fresh one of this test run, the level generator seeded.
     /// </summary>
     public sealed class GameRun : IDisposable
     {
         public readonly Game1 Game = new Game1();
         public readonly VirtualGamePad Pad;
         public static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "outerworlds-tests-" + Environment.ProcessId);
+        public static readonly string SaveFile = Path.Combine(SaveFolder, "AlienVAlien", "savegame.sav");
 
-        public GameRun(int seed = 1)
+        public GameRun()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveFolder);
             Pad = new VirtualGamePad(Game);
             Game.Components.Add(Pad);
             Game.IsFixedTimeStep = false;
-            Set("randomizer", new Random(seed));
+            Set("randomizer", new Random(1));
             Frames(25);
         }
-
-        public static readonly string SaveFile = Path.Combine(SaveFolder, "AlienVAlien", "savegame.sav");
 
         public Manager Manager { get { return Get<Manager>("manager"); } }
         public SaveData SaveData { get { return Get<SaveData>("saveData"); } }
