@@ -74,13 +74,10 @@ namespace ParticleEngine
 
         public override void Draw(GameTime gameTime)
         {
-            GraphicsDevice.SamplerStates[0] = SamplerState.LinearClamp;
-
             //take the bright parts
-            DrawInto(glowTarget1, sceneTarget, BlendState.Opaque, Color.White, Vector2.Zero);
-            spriteBatch.Begin(SpriteSortMode.Immediate, subtractBlend);
-            spriteBatch.Draw(white, glowTarget1.Bounds, new Color(Settings.BloomThreshold, Settings.BloomThreshold, Settings.BloomThreshold));
-            spriteBatch.End();
+            GraphicsDevice.SetRenderTarget(glowTarget1);
+            Fill(sceneTarget, BlendState.Opaque, Color.White, Vector2.Zero);
+            Fill(white, subtractBlend, Gray(Settings.BloomThreshold), Vector2.Zero);
 
             //blur them across, then down
             if (ShowBuffer != IntermediateBuffer.ExtractedGlow)
@@ -90,18 +87,13 @@ namespace ParticleEngine
             }
 
             GraphicsDevice.SetRenderTarget(null);
-            Rectangle screen = GraphicsDevice.Viewport.Bounds;
-            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Opaque, SamplerState.LinearClamp, null, null);
             if (ShowBuffer == IntermediateBuffer.FinalResult)
             {
-                spriteBatch.Draw(sceneTarget, screen, new Color(Settings.BaseIntensity, Settings.BaseIntensity, Settings.BaseIntensity));
-                spriteBatch.End();
-                spriteBatch.Begin(SpriteSortMode.Immediate, addBlend, SamplerState.LinearClamp, null, null);
-                spriteBatch.Draw(glowTarget1, screen, new Color(Settings.BloomIntensity, Settings.BloomIntensity, Settings.BloomIntensity));
+                Fill(sceneTarget, BlendState.Opaque, Gray(Settings.BaseIntensity), Vector2.Zero);
+                Fill(glowTarget1, addBlend, Gray(Settings.BloomIntensity), Vector2.Zero);
             }
             else
-                spriteBatch.Draw(glowTarget1, screen, Color.White);
-            spriteBatch.End();
+                Fill(glowTarget1, BlendState.Opaque, Color.White, Vector2.Zero);
         }
 
         void Blur(RenderTarget2D source, RenderTarget2D target, Vector2 step)
@@ -110,22 +102,22 @@ namespace ParticleEngine
             GraphicsDevice.SetRenderTarget(target);
             GraphicsDevice.Clear(Color.Black);
             for (int i = -2; i <= 2; i++)
-                DrawTap(source, addBlend, new Color(0.2f, 0.2f, 0.2f), step * (i * Settings.BlurAmount / 2));
+                Fill(source, addBlend, Gray(0.2f), step * (i * Settings.BlurAmount / 2));
         }
 
-        void DrawInto(RenderTarget2D target, Texture2D source, BlendState blend, Color color, Vector2 offset)
-        {
-            GraphicsDevice.SetRenderTarget(target);
-            DrawTap(source, blend, color, offset);
-        }
-
-        void DrawTap(Texture2D source, BlendState blend, Color color, Vector2 offset)
+        //draws the texture over the whole current target, shifted by the offset
+        void Fill(Texture2D source, BlendState blend, Color color, Vector2 offset)
         {
             spriteBatch.Begin(SpriteSortMode.Immediate, blend, SamplerState.LinearClamp, null, null);
             Rectangle bounds = GraphicsDevice.Viewport.Bounds;
             bounds.Offset((int)offset.X, (int)offset.Y);
             spriteBatch.Draw(source, bounds, color);
             spriteBatch.End();
+        }
+
+        static Color Gray(float value)
+        {
+            return new Color(value, value, value);
         }
 
         protected override void Dispose(bool disposing)
