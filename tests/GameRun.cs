@@ -92,9 +92,10 @@ namespace OuterWorlds.Tests
             Assert.True(Until(() => !Manager.savingGame && File.Exists(SaveFile)));
         }
 
-        /// <summary>From the briefing through the weapon screen to the outfit screen.</summary>
+        /// <summary>A new game, then from the briefing through the weapon screen to the outfit screen.</summary>
         public void ToOutfit()
         {
+            NewGame();
             Tap(Buttons.A, Buttons.A);
             Assert.Equal("Outfit", Manager.GameState);
         }

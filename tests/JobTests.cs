@@ -184,7 +184,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.Pad.Move(new Vector2(1, 0), 0);
                 run.Frames(2);
@@ -209,7 +208,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.SaveData.upgradeCredits = 1;
                 run.Tap(Buttons.B, Buttons.DPadDown, Buttons.A);
@@ -225,7 +223,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.Tap(Buttons.Y);
                 run.Frames(30);
@@ -243,7 +240,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(100, 0, 100));
                 Vector3 start = run.Player(1).position;
@@ -282,7 +278,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(0, 0, 8));
                 EnemyUnit enemy = run.Enemies[0];
@@ -304,7 +299,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(0, 0, 12));
                 EnemyUnit enemy = run.Enemies[0];
@@ -327,7 +321,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle();
                 run.Player(1).damageDealt = 80;

@@ -16,7 +16,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 SaveData data = run.SaveData;
 
@@ -59,7 +58,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.Manager.currentOutfitItem = 4;
                 int[] levels = { 1, 2, 4, 7, 10 };
@@ -83,7 +81,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.Tap(Buttons.B, Buttons.DPadUp);
                 Assert.Equal(14, run.Player(1).upgradesMenuItem);
@@ -125,7 +122,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(100, 0, 100));
                 Vector3 start = run.Player(1).position;
@@ -150,7 +146,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.SaveData.player1smallMedikits = 1;
                 run.ToBattle(new Vector3(100, 0, 100));
@@ -174,7 +169,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(0, 0, 12), new Vector3(8, 0, 0));
                 Vector3 unit = run.Player(1).position;
@@ -197,7 +191,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(30, 0, 0), new Vector3(60, 0, 0));
                 Vector3 unit = run.Player(1).position;
@@ -221,7 +214,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(100, 0, 100));
                 run.SaveData.player1health = run.SaveData.player2health = run.SaveData.player3health = run.SaveData.player4health = 0;
@@ -247,7 +239,6 @@ namespace OuterWorlds.Tests
         {
             using (GameRun run = new GameRun())
             {
-                run.NewGame();
                 run.ToOutfit();
                 run.ToBattle(new Vector3(100, 0, 100));
                 run.Frames(25);
