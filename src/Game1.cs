@@ -209,7 +209,7 @@ namespace ParticleEngine
                         line = string.Empty;
                         break;
                 }
-                if (spriteFont.MeasureString(line + word).Length() > rectangle.Width)
+                if (spriteFont.MeasureString(line + word).X > rectangle.Width)
                 {
                     returnString = returnString + line + '\n';
                     line = string.Empty;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -286,11 +287,17 @@ namespace OuterWorlds.Tests
                 Assert.NotEmpty(run.Get<List<Damage>>("myDamageList"));
                 List<PointSprite> sprites = run.Get<List<PointSprite>>("myPointSpriteList");
                 Assert.Contains(sprites, p => p.type == 1);
+                Assert.Equal(sprites.Count, sprites.Distinct().Count());
                 Assert.True(run.Until(() => sprites.Count == 4, 100));
                 Assert.Equal(40, run.SaveData.player1ammo[1]);
                 Assert.Equal(45, run.Player(1).timeUnits);
                 Assert.True(run.Player(1).damageDealt > 0);
                 Assert.Empty(run.Enemies);
+
+                run.SaveData.player2ammo[run.Player(2).weapon] = 0;
+                run.Frames(2);
+                Assert.False(run.Player(2).hasAmmo);
+                Assert.True(run.Player(1).hasAmmo);
             }
         }
 
@@ -300,14 +307,19 @@ namespace OuterWorlds.Tests
             using (GameRun run = new GameRun())
             {
                 run.ToOutfit();
-                run.ToBattle(new Vector3(0, 0, 12));
+                run.ToBattle(new Vector3(0, 0, 12), new Vector3(100, 0, 100));
                 EnemyUnit enemy = run.Enemies[0];
                 enemy.maxTimeUnits = 5;
                 enemy.AI = 3;
                 enemy.targetPlayer = 1;
+                EnemyUnit idle = run.Enemies[1];
+                idle.maxTimeUnits = 5;
+                idle.targetLocation = idle.position;
+                idle.disengageTimer = idle.disengageThreshold;
                 VirtualGamePad.RightMotor = 0;
                 run.Tap(Buttons.Start);
                 Assert.Equal(2, run.Manager.gameTurn);
+                Assert.Equal(1, idle.AI);
                 Assert.True(run.Until(() => VirtualGamePad.RightMotor > 0, 300));
                 SaveData data = run.SaveData;
                 Assert.True(data.player1health + data.player2health + data.player3health + data.player4health < 200);

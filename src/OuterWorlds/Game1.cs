@@ -232,7 +232,7 @@ namespace ParticleEngine
 
                                     //player ran away
                                     if (Vector2.Distance(new Vector2(enemyUnit.position.X, enemyUnit.position.Z),
-                                                 new Vector2(enemyUnit.targetLocation.X, enemyUnit.targetLocation.Z)) > enemyUnit.attackRange + 10)
+                                                 new Vector2(player.position.X, player.position.Z)) > enemyUnit.attackRange + 10)
                                     {
                                         enemyUnit.AI = 1;
                                         enemyUnit.targetPlayer = 0;
@@ -555,6 +555,7 @@ namespace ParticleEngine
                     enemyUnit.disengageTimer++;
                     if (enemyUnit.disengageTimer >= enemyUnit.disengageThreshold)//hasn't seen a player in awhile
                     {
+                        enemyUnit.disengageTimer = 0;
                         enemyUnit.AI = 2;
                         enemyUnit.targetPlayer = 0;
                     }

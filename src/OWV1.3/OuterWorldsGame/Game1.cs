@@ -590,7 +590,7 @@ namespace ParticleEngine
                     aftereffect.origin = playerBullet.origin;
                     aftereffect.pitch = playerBullet.pitch;
                     aftereffect.pitchAmount = playerBullet.pitchAmount;
-                    aftereffect.rotation = randomizer.Next(-100, 100) / 10;
+                    aftereffect.rotation = randomizer.Next(-100, 100) / 10f;
                     aftereffect.scale = playerBullet.scale;
                     aftereffect.serial = playerBullet.serial;
                     aftereffect.texture = playerBullet.texture;

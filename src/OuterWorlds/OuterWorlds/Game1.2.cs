@@ -107,7 +107,7 @@ namespace ParticleEngine {
                     aftereffect.origin = eb.origin;
                     aftereffect.pitch = eb.pitch;
                     aftereffect.pitchAmount = eb.pitchAmount;
-                    aftereffect.rotation = randomizer.Next(-100, 100) / 10;
+                    aftereffect.rotation = randomizer.Next(-100, 100) / 10f;
                     aftereffect.scale = eb.scale;
                     aftereffect.serial = eb.serial;
                     aftereffect.texture = eb.texture;
@@ -215,7 +215,6 @@ namespace ParticleEngine {
                 pointSprite.frame = 1;
                 myPointSpriteList.Add(pointSprite);
             }
-            myPointSpriteList.Add(pointSprite);
         }
 
         public void updatePointSprites() {
@@ -331,7 +330,7 @@ namespace ParticleEngine {
                     effect.EnableDefaultLighting();
                     effect.DirectionalLight0.Enabled = true;
                     effect.PreferPerPixelLighting = true;
-                    effect.FogEnabled = true;
+                    effect.FogEnabled = fogEnabled;
                     effect.FogColor = manager.fogColor;
                     effect.FogStart = 10f;
                     effect.FogEnd = 45f;

@@ -84,8 +84,6 @@ namespace ParticleEngine
                 if (tempRange == 8) level.levelBase[i] = 12;
                 if (tempRange == 9) level.levelBase[i] = 13;
                 if (tempRange == 10) level.levelBase[i] = 14;
-                
-                    i++;
             }
 
             for (int i = 0; i < 2500; i++)
@@ -241,7 +239,6 @@ namespace ParticleEngine
                     if (EnemyRng == 5) level.levelBase[i] = 24;
                     saveData.gameDifficulty = 2;
                 }
-                    i++;
             }
 
             
@@ -283,7 +280,7 @@ namespace ParticleEngine
                     if (level.levelBase[level.currentItem] == 23) createEnemy(new Vector3(x, 0, z), 4);
                     if (level.levelBase[level.currentItem] == 24) createEnemy(new Vector3(x, 0, z), 5);
                     level.currentItem ++;
-                    if(level.currentItem == level.levelBase.Length-1){
+                    if(level.currentItem == level.levelBase.Length){
                         return;
                     }
 
@@ -365,9 +362,9 @@ namespace ParticleEngine
          public void createEnemy(Vector3 position, int weaponType)
         {
             enemyUnit = new EnemyUnit();
-            enemyUnit.position.X = randomizer.Next(-200, 200);
+            enemyUnit.position.X = position.X;
             enemyUnit.position.Y = 0;
-            enemyUnit.position.Z = randomizer.Next(-200, 200);
+            enemyUnit.position.Z = position.Z;
             enemyUnit.scale = 2.5f;
             enemyUnit.frame = 1;
             enemyUnit.AI = 1;
@@ -414,7 +411,7 @@ namespace ParticleEngine
                 fog.position.X = randomizer.Next(-200, 200);
                 fog.position.Z = randomizer.Next(-200, 200);
                 fog.position.Y = randomizer.Next(-2, 3);
-                fog.speed.X = randomizer.Next(-1, 1)/50f;
+                fog.speed.X = randomizer.Next(-1, 2)/50f;
                 fog.speed.Y = randomizer.Next(5, 10)/50f;
                 fog.color = new Color(255, 255, 255, 0);
                 fog.texture = TEXclouds;
@@ -681,6 +678,7 @@ namespace ParticleEngine
                 }
                 catch
                 {
+                    manager.savingGame = false;
                 }
             }
 
@@ -697,12 +695,12 @@ namespace ParticleEngine
                     IAsyncResult containerResult =
                                  device.BeginOpenContainer(containerName, null, null);
 
-                    result.AsyncWaitHandle.WaitOne();
-                    StorageContainer container = device.EndOpenContainer(containerResult);
+                    containerResult.AsyncWaitHandle.WaitOne();
+                    using StorageContainer container = device.EndOpenContainer(containerResult);
 
                     if (container.FileExists(filename))
                         container.DeleteFile(filename);
-                    Stream stream = container.CreateFile(filename);
+                    using Stream stream = container.CreateFile(filename);
 
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
                     serializer.Serialize(stream, saveData);
@@ -710,7 +708,7 @@ namespace ParticleEngine
                     stream.Close();
                     container.Dispose();
 
-                    result.AsyncWaitHandle.Close();
+                    containerResult.AsyncWaitHandle.Close();
                 }
                 catch
                 {
@@ -754,13 +752,13 @@ namespace ParticleEngine
                     IAsyncResult containerResult =
                                      device.BeginOpenContainer(containerName, null, null);
 
-                    result.AsyncWaitHandle.WaitOne();
-                    StorageContainer container = device.EndOpenContainer(containerResult);
-                    result.AsyncWaitHandle.Close();
+                    containerResult.AsyncWaitHandle.WaitOne();
+                    using StorageContainer container = device.EndOpenContainer(containerResult);
+                    containerResult.AsyncWaitHandle.Close();
                     if (container.FileExists(filename))
                     {
                         
-                        Stream stream = container.OpenFile(filename, FileMode.Open);
+                        using Stream stream = container.OpenFile(filename, FileMode.Open);
                         XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
                         saveData = (SaveData)serializer.Deserialize(stream);
 

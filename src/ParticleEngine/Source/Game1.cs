@@ -396,7 +396,7 @@ namespace ParticleEngine
                       if ( manager.menu == 7 )
                     {
                         FXmenuSelect.Play();
-                        manager.menuItem = 6;
+                        manager.menuItem = 5;
                         manager.menu = 1;
                         nextMenu();
                     }
@@ -454,7 +454,7 @@ namespace ParticleEngine
                       if ( manager.menu == 7 )
                     {
                         FXmenuSelect.Play();
-                        manager.menuItem = 6;
+                        manager.menuItem = 5;
                         manager.menu = 1;
                         nextMenu();
                     }
@@ -558,7 +558,7 @@ namespace ParticleEngine
                 
                 if ( manager.curtainColor.A > 0 )
                 {
-                manager.curtainColor.A -= 50;
+                manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                 if ( manager.curtainColor.A < 30)
                 manager.curtainColor.A = 0;
                 }
@@ -615,7 +615,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30)
                     manager.curtainColor.A = 0;
                 }
@@ -686,7 +686,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30)
                     manager.curtainColor.A = 0;
                 }
@@ -914,7 +914,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30)
                     manager.curtainColor.A = 0;
                 }
@@ -1459,7 +1459,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30)
                     manager.curtainColor.A = 0;
                 }
@@ -1475,19 +1475,19 @@ namespace ParticleEngine
                 if ( manager.timeSplits > 59 )
                 {
                     manager.timeSeconds++;
-                    manager.timeSplits = 1;
+                    manager.timeSplits = 0;
                 }
 
                 if ( manager.timeSeconds > 59 )
                 {
                     manager.timeMinutes++;
-                    manager.timeSeconds = 1;
+                    manager.timeSeconds = 0;
                 }
 
                 if ( manager.timeMinutes > 59 )
                 {
                     manager.timeHours++;
-                    manager.timeMinutes = 1;
+                    manager.timeMinutes = 0;
                 }
 
                 manager.padTimer++;
@@ -2283,7 +2283,10 @@ namespace ParticleEngine
                 foreach ( Player player in myPlayerList )
                 {
                     if ( player.hasAmmo )
-                    if ( !(saveData.player1ammo[player.weapon] > 0 ) )
+                    if ( player.serial == 1 && !(saveData.player1ammo[player.weapon] > 0 )
+                        || player.serial == 2 && !(saveData.player2ammo[player.weapon] > 0 )
+                        || player.serial == 3 && !(saveData.player3ammo[player.weapon] > 0 )
+                        || player.serial == 4 && !(saveData.player4ammo[player.weapon] > 0 ) )
                     {
                         player.hasAmmo = false;
                         SPEECHunitAmmo.Play();
@@ -2497,6 +2500,8 @@ namespace ParticleEngine
                     }
                 }
 
+                manager.pingPitch = 0;
+
                 foreach ( EnemyUnit unit in myEnemyUnitList )
                 {
                     float d = Vector3.Distance(unit.position, camera.desiredTarget);
@@ -2516,7 +2521,7 @@ namespace ParticleEngine
                         }
                     }
 
-                    manager.pingPitch = c;
+                    manager.pingPitch = Math.Max( manager.pingPitch, c );
                 }
 
                 if ( manager.progressBar.A < 120 )
@@ -2568,7 +2573,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30)
                     manager.curtainColor.A = 0;
                 }
@@ -2612,7 +2617,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30)
                     manager.curtainColor.A = 0;
                 }
@@ -2655,7 +2660,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30 )
                         manager.curtainColor.A = 0;
                 }
@@ -2694,7 +2699,7 @@ namespace ParticleEngine
 
                 if ( manager.curtainColor.A > 0 )
                 {
-                    manager.curtainColor.A -= 50;
+                    manager.curtainColor.A = (byte)Math.Max( 0, manager.curtainColor.A - 50 );
                     if ( manager.curtainColor.A < 30 )
                         manager.curtainColor.A = 0;
                 }
