@@ -2,6 +2,7 @@
 // this machine's one device, whose containers are folders under the user's data folder.
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Microsoft.Xna.Framework.Storage
@@ -34,9 +35,10 @@ namespace Microsoft.Xna.Framework.Storage
 
         private static IAsyncResult Begin<T>(Func<T> work, AsyncCallback callback, object state)
         {
-            Task<T> task = Task.Factory.StartNew(s => work(), state);
+            // Each operation runs on its own thread, not the shared pool, so a callback that waits on the next one never waits for a free pool thread.
+            Task<T> task = Task.Factory.StartNew(s => work(), state, CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default);
             if (callback != null)
-                task.ContinueWith(t => callback(t));
+                task.ContinueWith(t => callback(t), TaskContinuationOptions.ExecuteSynchronously);
             return task;
         }
     }
