@@ -10,9 +10,7 @@ using Microsoft.Xna.Framework.Input;
 namespace ParticleEngine {
     public partial class Game1 : Microsoft.Xna.Framework.Game {
         public void updateEnemyBullets() {
-            EnemyBullet eb;
-            foreach(EnemyBullet b in myEnemyBulletList) {
-                eb = b;
+            foreach(EnemyBullet eb in myEnemyBulletList) {
 
                 if(eb.type == 1) {
                     eb.position.X += (float)Math.Sin(eb.direction) * eb.speed;
@@ -183,8 +181,7 @@ namespace ParticleEngine {
                 }
             }
 
-            foreach(EnemyBullet b in myEnemyBulletDeleteList) {
-                eb = b;
+            foreach(EnemyBullet eb in myEnemyBulletDeleteList) {
                 myEnemyBulletList.Remove(eb);
             }
             myEnemyBulletDeleteList.Clear();
@@ -218,9 +215,7 @@ namespace ParticleEngine {
         }
 
         public void updatePointSprites() {
-            PointSprite pointSprite;
-            foreach(PointSprite p in myPointSpriteList) {
-                pointSprite = p;
+            foreach(PointSprite pointSprite in myPointSpriteList) {
                 if(pointSprite.type == 1) {
                     if(pointSprite.direction == 1) {
                         pointSprite.frame += 1;
@@ -242,17 +237,14 @@ namespace ParticleEngine {
                     if(pointSprite.frame > 29) pointSprite.frame = 1;
                 }
             }
-            foreach(PointSprite p in myPointSpriteDeleteList) {
-                pointSprite = p;
+            foreach(PointSprite pointSprite in myPointSpriteDeleteList) {
                 myPointSpriteList.Remove(pointSprite);
             }
             myPointSpriteDeleteList.Clear();
         }
 
         public void updateAfterEffect() {
-            AfterEffect aftereffect;
-            foreach(AfterEffect a in myAfterEffectList) {
-                aftereffect = a;
+            foreach(AfterEffect aftereffect in myAfterEffectList) {
                 if(aftereffect.type == 1) {
                     aftereffect.color.A -= 1;
                     if(aftereffect.color.A <= 0) {
@@ -296,8 +288,7 @@ namespace ParticleEngine {
                 }
             }
 
-            foreach(AfterEffect a in myAfterEffectDeleteList) {
-                aftereffect = a;
+            foreach(AfterEffect aftereffect in myAfterEffectDeleteList) {
                 myAfterEffectList.Remove(aftereffect);
             }
             myAfterEffectDeleteList.Clear();

@@ -1287,7 +1287,7 @@ namespace ParticleEngine
                 }
                 //arrow front
                 if (manager.gameTurn == 1)
-                    spriteBatch.Draw(TEXradarTarget, new Vector2((int)screenWidth / 2, (int)screenHeight / 2), null, new Color(255,165,0,100), manager.currentPlayerRotation + 1.56f, new Vector2(25, -200), 2, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXradarTarget, new Vector2(screenWidth / 2, screenHeight / 2), null, new Color(255,165,0,100), manager.currentPlayerRotation + 1.56f, new Vector2(25, -200), 2, SpriteEffects.None, 0);
 
 
 

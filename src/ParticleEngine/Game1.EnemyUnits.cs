@@ -22,11 +22,9 @@ namespace ParticleEngine
     {
         public void updateEnemyUnits()
         {
-            EnemyUnit enemyUnit;
 
-            foreach (EnemyUnit EnemyUnit in myEnemyUnitList)
+            foreach (EnemyUnit enemyUnit in myEnemyUnitList)
             {
-                enemyUnit = EnemyUnit;
                 if (enemyUnit.isAlive && manager.gameTurn == 2 && enemyUnit.shockDamage <= 0)
                 {
                     //player still alive and their turn
@@ -277,15 +275,15 @@ namespace ParticleEngine
                                         enemyBullet = new EnemyBullet();
                                         enemyBullet.serial = enemyUnit.serial;
                                         enemyBullet.pitch = randomizer.Next(0, 3);
-                                        enemyBullet.pitchAmount = (float)(randomizer.Next(-5, 5) / 100.0f);
+                                        enemyBullet.pitchAmount = randomizer.Next(-5, 5) / 100.0f;
                                         enemyBullet.color = Color.White;
                                         enemyBullet.type = enemyUnit.weapon;
                                         enemyBullet.texture = TEXweapon[enemyUnit.weapon];
-                                        enemyBullet.direction = enemyUnit.rotation + (float)(randomizer.Next(-weapon.weapon1accuracy[saveData.gameDifficulty], weapon.weapon1accuracy[saveData.gameDifficulty]) / 100.0f);
+                                        enemyBullet.direction = enemyUnit.rotation + randomizer.Next(-weapon.weapon1accuracy[saveData.gameDifficulty], weapon.weapon1accuracy[saveData.gameDifficulty]) / 100.0f;
                                         enemyBullet.scale = weapon.weapon1scale;
                                         enemyBullet.range = weapon.weapon1range[saveData.gameDifficulty];
                                         enemyBullet.damage = weapon.weapon1damage[saveData.gameDifficulty];
-                                        enemyBullet.speed = weapon.weapon1speed + (float)(randomizer.Next(-25, 25) / 100.0f);
+                                        enemyBullet.speed = weapon.weapon1speed + randomizer.Next(-25, 25) / 100.0f;
                                         enemyBullet.origin = weapon.weapon1origin;
                                         enemyBullet.position.X = enemyUnit.position.X;
                                         enemyBullet.position.Y = enemyUnit.position.Y + 1.5f;
@@ -301,7 +299,7 @@ namespace ParticleEngine
                                     enemyBullet.color = new Color(150, 255, 0, 255);
                                     enemyBullet.type = enemyUnit.weapon;
                                     enemyBullet.texture = TEXweapon[enemyUnit.weapon];
-                                    enemyBullet.direction = enemyUnit.rotation + (float)(randomizer.Next(-weapon.weapon2accuracy[saveData.gameDifficulty], weapon.weapon2accuracy[saveData.gameDifficulty]) / 100.0f);
+                                    enemyBullet.direction = enemyUnit.rotation + randomizer.Next(-weapon.weapon2accuracy[saveData.gameDifficulty], weapon.weapon2accuracy[saveData.gameDifficulty]) / 100.0f;
                                     enemyBullet.scale = weapon.weapon2scale;
                                     enemyBullet.range = weapon.weapon2range[saveData.gameDifficulty];
                                     enemyBullet.damage = weapon.weapon2damage[saveData.gameDifficulty];
@@ -320,7 +318,7 @@ namespace ParticleEngine
                                     enemyBullet.color = Color.White;
                                     enemyBullet.type = enemyUnit.weapon;
                                     enemyBullet.texture = TEXweapon[enemyUnit.weapon];
-                                    enemyBullet.direction = enemyUnit.rotation + (float)(randomizer.Next(-weapon.weapon3accuracy[saveData.gameDifficulty], weapon.weapon3accuracy[saveData.gameDifficulty]) / 100.0f);
+                                    enemyBullet.direction = enemyUnit.rotation + randomizer.Next(-weapon.weapon3accuracy[saveData.gameDifficulty], weapon.weapon3accuracy[saveData.gameDifficulty]) / 100.0f;
                                     enemyBullet.scale = weapon.weapon3scale;
                                     enemyBullet.range = weapon.weapon3range[saveData.gameDifficulty];
                                     enemyBullet.damage = weapon.weapon3damage[saveData.gameDifficulty];
@@ -339,7 +337,7 @@ namespace ParticleEngine
                                     enemyBullet.color = Color.White;
                                     enemyBullet.type = enemyUnit.weapon;
                                     enemyBullet.texture = TEXweapon[enemyUnit.weapon];
-                                    enemyBullet.direction = enemyUnit.rotation + (float)(randomizer.Next(-weapon.weapon4accuracy[saveData.gameDifficulty], weapon.weapon4accuracy[saveData.gameDifficulty]) / 100.0f);
+                                    enemyBullet.direction = enemyUnit.rotation + randomizer.Next(-weapon.weapon4accuracy[saveData.gameDifficulty], weapon.weapon4accuracy[saveData.gameDifficulty]) / 100.0f;
                                     enemyBullet.scale = weapon.weapon4scale;
                                     enemyBullet.range = weapon.weapon4range[saveData.gameDifficulty];
                                     enemyBullet.damage = weapon.weapon4damage[saveData.gameDifficulty];
@@ -357,7 +355,7 @@ namespace ParticleEngine
                                     enemyBullet.color = Color.White;
                                     enemyBullet.type = enemyUnit.weapon;
                                     enemyBullet.texture = TEXplasma[1];
-                                    enemyBullet.direction = enemyUnit.rotation + (float)(randomizer.Next(-weapon.weapon5accuracy[saveData.gameDifficulty], weapon.weapon5accuracy[saveData.gameDifficulty]) / 100.0f);
+                                    enemyBullet.direction = enemyUnit.rotation + randomizer.Next(-weapon.weapon5accuracy[saveData.gameDifficulty], weapon.weapon5accuracy[saveData.gameDifficulty]) / 100.0f;
                                     enemyBullet.scale = weapon.weapon5scale;
                                     enemyBullet.range = weapon.weapon5range[saveData.gameDifficulty];
                                     enemyBullet.damage = weapon.weapon5damage[saveData.gameDifficulty];
@@ -587,9 +585,8 @@ namespace ParticleEngine
             }
 
             //add enemy unit to kill here
-            foreach (EnemyUnit EnemyUnit in myEnemyUnitDeleteList)
+            foreach (EnemyUnit enemyUnit in myEnemyUnitDeleteList)
             {
-                enemyUnit = EnemyUnit;
                 manager.enemiesKilled ++;
                 myEnemyUnitList.Remove(enemyUnit);
             }
@@ -598,12 +595,10 @@ namespace ParticleEngine
         }
         public void updateEnemyScan()
         {
-            EnemyScan enemyScan;
 
             //enemy scan
-            foreach (EnemyScan EnemyScan in myEnemyScanList)
+            foreach (EnemyScan enemyScan in myEnemyScanList)
             {
-                enemyScan = EnemyScan;
                 enemyScan.position.X += (float)Math.Sin(enemyScan.direction) * enemyScan.speed;
                 enemyScan.position.Z += (float)Math.Cos(enemyScan.direction) * enemyScan.speed;
 
@@ -651,9 +646,8 @@ namespace ParticleEngine
                 }
             }
 
-            foreach (EnemyScan EnemyScan in myEnemyScanDeleteList)
+            foreach (EnemyScan enemyScan in myEnemyScanDeleteList)
             {
-                enemyScan = EnemyScan;
                 myEnemyScanList.Remove(enemyScan);
             }
 

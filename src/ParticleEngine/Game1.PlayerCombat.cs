@@ -50,9 +50,8 @@ namespace ParticleEngine
             }
 
             //update individual rings
-            foreach (PlayerScan thisPlayerScan in myPlayerScanList)
+            foreach (PlayerScan playerScan in myPlayerScanList)
             {
-                PlayerScan playerScan = thisPlayerScan;
                 playerScan.position.X += (float)Math.Sin(playerScan.direction) * playerScan.speed;
                 playerScan.position.Z += (float)Math.Cos(playerScan.direction) * playerScan.speed;
                 playerScan.size++;
@@ -77,18 +76,16 @@ namespace ParticleEngine
 
 
                 //targetting
-                foreach (EnemyUnit thisEnemyUnit in myEnemyUnitList)
+                foreach (EnemyUnit EnemyUnit in myEnemyUnitList)
                 {
-                    EnemyUnit EnemyUnit = thisEnemyUnit;
 
                     if (Vector2.Distance(new Vector2(playerScan.position.X, playerScan.position.Z), new Vector2(EnemyUnit.position.X, EnemyUnit.position.Z)) < playerScan.size)
                     {
                         if (EnemyUnit.isAlive == true)
                         {          
                             //check which ship hit it
-                            foreach (Player thisPlayer in myPlayerList)
+                            foreach (Player Player in myPlayerList)
                             {
-                                Player Player = thisPlayer;
                                 if (Player.serial == playerScan.serial && Player.state != "Inactive")
                                 {
                                     //target activated
@@ -106,10 +103,9 @@ namespace ParticleEngine
 
 
             //shot timeout and attack
-            foreach (Player thisPlayer in myPlayerList)
+            foreach (Player Player in myPlayerList)
             {
 
-                Player Player = thisPlayer;
 
                 Player.timeOutTimer++;
                 //target timed out
@@ -125,9 +121,8 @@ namespace ParticleEngine
                 {
                     if (Player.isAttacking == true && Player.isAlive == true && Player.timeUnits > 0)
                     {
-                        foreach (EnemyUnit thisEnemyUnit in myEnemyUnitList)
+                        foreach (EnemyUnit EnemyUnit in myEnemyUnitList)
                         {
-                            EnemyUnit EnemyUnit = thisEnemyUnit;
 
                             if (Player.targetNumber == EnemyUnit.serial)
                             {
@@ -213,9 +208,8 @@ namespace ParticleEngine
                 }
             }
 
-            foreach (PlayerScan thisPlayerScan in myPlayerScanDeleteList)
+            foreach (PlayerScan playerScan in myPlayerScanDeleteList)
             {
-                PlayerScan playerScan = thisPlayerScan;
                 myPlayerScanList.Remove(playerScan);
             }
             myPlayerScanDeleteList.Clear();
@@ -467,9 +461,8 @@ namespace ParticleEngine
 
         public void updatePlayerBullets()
         {
-            foreach (PlayerBullet thisPlayerBullet in myPlayerBulletList)
+            foreach (PlayerBullet playerBullet in myPlayerBulletList)
             {
-                PlayerBullet playerBullet = thisPlayerBullet;
 
                 //update trajectory
                 if (playerBullet.type == 1)
@@ -678,9 +671,8 @@ namespace ParticleEngine
             }
 
             //remove bullets
-            foreach (PlayerBullet thisPlayerBullet in myPlayerBulletDeleteList)
+            foreach (PlayerBullet playerBullet in myPlayerBulletDeleteList)
             {
-                PlayerBullet playerBullet = thisPlayerBullet;
                 myPlayerBulletList.Remove(playerBullet);
             }
             myPlayerBulletDeleteList.Clear();
