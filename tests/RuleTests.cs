@@ -125,14 +125,14 @@ namespace OuterWorlds.Tests
                 run.ToOutfit();
                 run.ToBattle(new Vector3(100, 0, 100));
                 Vector3 start = run.Player(1).position;
-                Vector3 forward = run.Get<Matrix>("cubeWorld1").Forward;
+                Vector3 forward = run.Get<Matrix>("player1World").Forward;
                 run.Pad.Move(Vector2.Zero, 1);
                 run.Frames(60);
                 run.Pad.Move(Vector2.Zero, 0);
                 run.Frames(2);
                 Assert.InRange(run.Player(1).timeUnits, 47, 49);
                 Assert.Equal(start, run.Player(1).position);
-                Assert.NotEqual(forward, run.Get<Matrix>("cubeWorld1").Forward);
+                Assert.NotEqual(forward, run.Get<Matrix>("player1World").Forward);
 
                 for (int n = 1; n <= 4; n++)
                     run.Player(n).timeUnits = 0;
@@ -155,7 +155,7 @@ namespace OuterWorlds.Tests
                 run.Tap(Buttons.B);
                 Assert.Equal(1, run.Manager.selectedPlayer);
 
-                run.Set("cubeWorld2", Matrix.CreateTranslation(run.Player(1).position + new Vector3(2, 0, 0)));
+                run.Set("player2World", Matrix.CreateTranslation(run.Player(1).position + new Vector3(2, 0, 0)));
                 run.Frames(2);
                 Assert.True(run.Player(2).isAlive);
                 Assert.Equal(20, run.SaveData.player2health);

@@ -353,10 +353,10 @@ namespace ParticleEngine {
                     effect.FogColor = manager.fogColor;
                     effect.FogStart = 10f;
                     effect.FogEnd = 45f;
-                    if(selectedPlayer == 1) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * cubeWorld1;
-                    if(selectedPlayer == 2) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * cubeWorld2;
-                    if(selectedPlayer == 3) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * cubeWorld3;
-                    if(selectedPlayer == 4) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * cubeWorld4;
+                    if(selectedPlayer == 1) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * player1World;
+                    if(selectedPlayer == 2) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * player2World;
+                    if(selectedPlayer == 3) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * player3World;
+                    if(selectedPlayer == 4) effect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotation) * player4World;
                     effect.View = camera.viewMatrix;
                     effect.Projection = camera.projectionMatrix;
                 }
@@ -366,10 +366,10 @@ namespace ParticleEngine {
 
         public void drawPlayerBullets() {
 
-            Matrix scalem3Matrix = Matrix.CreateScale(1, -1, 1);
+            Matrix scaleMatrix = Matrix.CreateScale(1, -1, 1);
             foreach(PlayerBullet pb in myPlayerBulletList) {
-                pb.convertedPosition = Vector3.Transform(pb.position, camera.viewMatrix * scalem3Matrix);
-                basicEffect.World = scalem3Matrix;
+                pb.convertedPosition = Vector3.Transform(pb.position, camera.viewMatrix * scaleMatrix);
+                basicEffect.World = scaleMatrix;
                 basicEffect.View = Matrix.Identity;
                 basicEffect.Projection = camera.projectionMatrix;
                 if(pb.type == 1) {
@@ -481,10 +481,10 @@ namespace ParticleEngine {
         }
         public void drawEnemyBullets() {
 
-            Matrix scalem3Matrix = Matrix.CreateScale(1, -1, 1);
+            Matrix scaleMatrix = Matrix.CreateScale(1, -1, 1);
             foreach(EnemyBullet eb in myEnemyBulletList) {
-                eb.convertedPosition = Vector3.Transform(eb.position, camera.viewMatrix * scalem3Matrix);
-                basicEffect.World = scalem3Matrix;
+                eb.convertedPosition = Vector3.Transform(eb.position, camera.viewMatrix * scaleMatrix);
+                basicEffect.World = scaleMatrix;
                 basicEffect.View = Matrix.Identity;
                 basicEffect.Projection = camera.projectionMatrix;
                 if(eb.type == 1) {

@@ -183,9 +183,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
                 }
 
                 spriteBatch.End();
@@ -627,9 +627,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
 
                 }
                 spriteBatch.End();
@@ -670,9 +670,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
 
                 }
                 spriteBatch.End();
@@ -989,9 +989,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
 
                 }
                 spriteBatch.End();
@@ -1032,12 +1032,12 @@ namespace ParticleEngine
 
 
                         //draw foliage
-                foreach( Foliage i in myFoliageList)
+                foreach( Foliage foliage in myFoliageList)
                 {
 
-                    if (Vector2.Distance(new Vector2(manager.currentCameraPosition.X, manager.currentCameraPosition.Z), new Vector2(i.position.X, i.position.Z)) < manager.fogEnd)
+                    if (Vector2.Distance(new Vector2(manager.currentCameraPosition.X, manager.currentCameraPosition.Z), new Vector2(foliage.position.X, foliage.position.Z)) < manager.fogEnd)
                     {
-                       DrawStandardModel(MODfoliage[i.type], i.position, 0, i.rotY, 0, i.scale,true);
+                       DrawStandardModel(MODfoliage[foliage.type], foliage.position, 0, foliage.rotY, 0, foliage.scale,true);
                     }
                 }
 
@@ -1046,22 +1046,22 @@ namespace ParticleEngine
 
 
                 //draw bullets
-                foreach (PlayerBullet p in myPlayerBulletList)
+                foreach (PlayerBullet pb in myPlayerBulletList)
                 {
-                    if (p.type == 2)
-                        DrawStandardModel(MODminiGun, new Vector3(p.position.X, p.position.Y - 1.7f,p.position.Z), 0, p.direction, 0, 3,false);
-                    if (p.type == 4)
-                        DrawStandardModel(MODlaser, new Vector3(p.position.X, p.position.Y, p.position.Z), 0, p.direction, 0, 3, false);
+                    if (pb.type == 2)
+                        DrawStandardModel(MODminiGun, new Vector3(pb.position.X, pb.position.Y - 1.7f,pb.position.Z), 0, pb.direction, 0, 3,false);
+                    if (pb.type == 4)
+                        DrawStandardModel(MODlaser, new Vector3(pb.position.X, pb.position.Y, pb.position.Z), 0, pb.direction, 0, 3, false);
                 }
 
-                foreach (EnemyBullet p in myEnemyBulletList)
+                foreach (EnemyBullet eb in myEnemyBulletList)
                 {
-                    if (Vector2.Distance(new Vector2(manager.currentCameraPosition.X, manager.currentCameraPosition.Z), new Vector2(p.position.X, p.position.Z)) < manager.fogEnd)
+                    if (Vector2.Distance(new Vector2(manager.currentCameraPosition.X, manager.currentCameraPosition.Z), new Vector2(eb.position.X, eb.position.Z)) < manager.fogEnd)
                     {
-                        if (p.type == 2)
-                            DrawStandardModel(MODminiGun, new Vector3(p.position.X, p.position.Y - 1.7f, p.position.Z), 0, p.direction, 0, 3, false);
-                        if (p.type == 4)
-                            DrawStandardModel(MODlaser, new Vector3(p.position.X, p.position.Y, p.position.Z), 0, p.direction, 0, 3, false);
+                        if (eb.type == 2)
+                            DrawStandardModel(MODminiGun, new Vector3(eb.position.X, eb.position.Y - 1.7f, eb.position.Z), 0, eb.direction, 0, 3, false);
+                        if (eb.type == 4)
+                            DrawStandardModel(MODlaser, new Vector3(eb.position.X, eb.position.Y, eb.position.Z), 0, eb.direction, 0, 3, false);
                     }
                 }
 
@@ -1086,14 +1086,14 @@ namespace ParticleEngine
                     }
                 }
 
-                foreach (EnemyUnit p in myEnemyUnitList)
+                foreach (EnemyUnit unit in myEnemyUnitList)
                 {
-                    if (Vector2.Distance(new Vector2(manager.currentCameraPosition.X, manager.currentCameraPosition.Z), new Vector2(p.position.X, p.position.Z)) < manager.fogEnd)
+                    if (Vector2.Distance(new Vector2(manager.currentCameraPosition.X, manager.currentCameraPosition.Z), new Vector2(unit.position.X, unit.position.Z)) < manager.fogEnd)
                     {
-                        if(p.isAlive)
-                        DrawStandardModel(MODplayer[p.frame], p.position, 0, p.rotation, 0, p.scale,true);
-                        if(!p.isAlive)
-                            DrawStandardModel(MODplayerDeath[p.frame], p.position, 0, p.rotation, 0, p.scale, true);
+                        if(unit.isAlive)
+                        DrawStandardModel(MODplayer[unit.frame], unit.position, 0, unit.rotation, 0, unit.scale,true);
+                        if(!unit.isAlive)
+                            DrawStandardModel(MODplayerDeath[unit.frame], unit.position, 0, unit.rotation, 0, unit.scale, true);
                     }
 
                 }
@@ -1404,9 +1404,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
                 }
                 spriteBatch.End();
 
@@ -1441,9 +1441,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
                 }
 
                 spriteBatch.End();
@@ -1469,9 +1469,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
                 }
 
                 drawCentered("START GAME", screenWidth, screenHeight, 0f,1, Color.White, spriteFont1, spriteBatch);
@@ -1506,9 +1506,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
                 }
                 spriteBatch.End();
 
@@ -1540,9 +1540,9 @@ namespace ParticleEngine
                 }
                 if (manager.curtainColor.A > 0)
                     spriteBatch.Draw(TEXcurtain, new Rectangle(0, 0, screenWidth, screenHeight), manager.curtainColor);
-                foreach (Scratches i in myScratchesList)
+                foreach (Scratches scratch in myScratchesList)
                 {
-                    spriteBatch.Draw(TEXscratch[i.type], i.position, null, i.color, i.rotation, i.origin, i.scale, SpriteEffects.None, 0);
+                    spriteBatch.Draw(TEXscratch[scratch.type], scratch.position, null, scratch.color, scratch.rotation, scratch.origin, scratch.scale, SpriteEffects.None, 0);
                 }
                 spriteBatch.End();
 

@@ -298,7 +298,7 @@ namespace ParticleEngine
                 player1.position = position;
                 player1.rotation = rotation;
                 player1.weapon = saveData.player1primaryWeapon;
-                cubeWorld1 = Matrix.CreateTranslation(player1.position);
+                player1World = Matrix.CreateTranslation(player1.position);
             }
             if (playerNumber == 2)
             {
@@ -308,7 +308,7 @@ namespace ParticleEngine
                 player2.position = position;
                 player2.rotation = rotation;
                 player2.weapon = saveData.player2primaryWeapon;
-                cubeWorld2 = Matrix.CreateTranslation(player2.position);
+                player2World = Matrix.CreateTranslation(player2.position);
             }
             if (playerNumber == 3)
             {
@@ -318,7 +318,7 @@ namespace ParticleEngine
                 player3.position = position;
                 player3.rotation = rotation;
                 player3.weapon = saveData.player3primaryWeapon;
-                cubeWorld3 = Matrix.CreateTranslation(player3.position);
+                player3World = Matrix.CreateTranslation(player3.position);
             }
             if (playerNumber == 4)
             {
@@ -328,7 +328,7 @@ namespace ParticleEngine
                 player4.position = position;
                 player4.rotation = rotation;
                 player4.weapon = saveData.player4primaryWeapon;
-                cubeWorld4 = Matrix.CreateTranslation(player4.position);
+                player4World = Matrix.CreateTranslation(player4.position);
             }
         }
         public void createFoliage(Microsoft.Xna.Framework.Vector3 position, int type)

@@ -138,13 +138,13 @@ namespace ParticleEngine
                                         //calculate axis rotation and rotation matrixes                                                        
                                         //rotate ship towards target                                    
                                         if (Player.serial == 1)
-                                            cubeWorld1 = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player1.position);
+                                            player1World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player1.position);
                                         if (Player.serial == 2)
-                                            cubeWorld2 = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player2.position);
+                                            player2World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player2.position);
                                         if (Player.serial == 3)
-                                            cubeWorld3 = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player3.position);
+                                            player3World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player3.position);
                                         if (Player.serial == 4)
-                                            cubeWorld4 = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player4.position);
+                                            player4World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player4.position);
 
                                         Player.fireTimer = 0;
 

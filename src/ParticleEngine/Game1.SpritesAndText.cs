@@ -16,14 +16,13 @@ namespace ParticleEngine
         // method to draw particle system after effects
         public void drawAfterEffects()
         {
-            Matrix newMatrix = new Matrix();
-            newMatrix = Matrix.CreateScale(1, -1, 1);
+            Matrix scaleMatrix = Matrix.CreateScale(1, -1, 1);
 
             foreach (AfterEffect ae in myAfterEffectList)
             {
-                ae.convertedPosition = Vector3.Transform(ae.position, camera.viewMatrix * newMatrix);
+                ae.convertedPosition = Vector3.Transform(ae.position, camera.viewMatrix * scaleMatrix);
                 // the 3D world set from the updated camera
-                basicEffect.World = newMatrix;
+                basicEffect.World = scaleMatrix;
                 // default View won't work here I guess as we're inverting Z
                 basicEffect.View = Matrix.Identity;
                 // Projection world from updated camera
@@ -70,8 +69,7 @@ namespace ParticleEngine
         // method to draw particle system point sprites
         public void drawPointSprites()
         {
-            Matrix newMatrix = new Matrix();
-            newMatrix = Matrix.CreateScale(1, -1, 1);
+            Matrix scaleMatrix = Matrix.CreateScale(1, -1, 1);
             foreach (PointSprite ps in myPointSpriteList)
             {
                 // health bar draw patterns
@@ -100,9 +98,9 @@ namespace ParticleEngine
                     ps.position.Z = player4.position.Z;
                 }
 
-                ps.convertedPosition = Vector3.Transform(ps.position, camera.viewMatrix * newMatrix);
+                ps.convertedPosition = Vector3.Transform(ps.position, camera.viewMatrix * scaleMatrix);
                 // the 3D world set from the updated camera
-                basicEffect.World = newMatrix;
+                basicEffect.World = scaleMatrix;
                 // default View won't work here I guess as we're inverting Z
                 basicEffect.View = Matrix.Identity;
                 // Projection world from updated camera
@@ -139,18 +137,17 @@ namespace ParticleEngine
         // method to draw 3d text
         public void draw3Dtext()
         {
-            Matrix newMatrix = new Matrix();
-            newMatrix = Matrix.CreateScale(1, -1, 1);
+            Matrix scaleMatrix = Matrix.CreateScale(1, -1, 1);
             // going to do damage indicators first ...
             foreach (Damage dg in myDamageList)
             {
                 // this we need to center some text
                 Vector2 fontOrigin = spriteFont1.MeasureString("" + dg.number) / 2;
                 // damage location
-                Vector3 convertedPosition = Vector3.Transform(dg.position, camera.viewMatrix * newMatrix);
+                Vector3 convertedPosition = Vector3.Transform(dg.position, camera.viewMatrix * scaleMatrix);
 
                 // the 3D world set from the updated camera
-                basicEffect.World = newMatrix;
+                basicEffect.World = scaleMatrix;
                 // default View won't work here I guess as we're inverting Z
                 basicEffect.View = Matrix.Identity;
                 // Projection world from updated camera
@@ -393,31 +390,31 @@ namespace ParticleEngine
         // update weapon fire rate and range from the save data structure -- called from weapon upgrade menu
         public void updateWeaponAttributes()
         {
-            foreach (Player p1 in myPlayerList)
+            foreach (Player player in myPlayerList)
             {
                 // fire rates
-                if (p1.weapon == 1)
-                    p1.fireThreshold = weapon.weapon1rate[saveData.weapon1Ratelevel];
-                if (p1.weapon == 2)
-                    p1.fireThreshold = weapon.weapon2rate[saveData.weapon2Ratelevel];
-                if (p1.weapon == 3)
-                    p1.fireThreshold = weapon.weapon3rate[saveData.weapon3Ratelevel];
-                if (p1.weapon == 4)
-                    p1.fireThreshold = weapon.weapon4rate[saveData.weapon4Ratelevel];
-                if (p1.weapon == 5)
-                    p1.fireThreshold = weapon.weapon5rate[saveData.weapon5Ratelevel];
+                if (player.weapon == 1)
+                    player.fireThreshold = weapon.weapon1rate[saveData.weapon1Ratelevel];
+                if (player.weapon == 2)
+                    player.fireThreshold = weapon.weapon2rate[saveData.weapon2Ratelevel];
+                if (player.weapon == 3)
+                    player.fireThreshold = weapon.weapon3rate[saveData.weapon3Ratelevel];
+                if (player.weapon == 4)
+                    player.fireThreshold = weapon.weapon4rate[saveData.weapon4Ratelevel];
+                if (player.weapon == 5)
+                    player.fireThreshold = weapon.weapon5rate[saveData.weapon5Ratelevel];
 
                 // attack ranges
-                if (p1.weapon == 1)
-                    p1.attackRange = weapon.weapon1range[saveData.weapon1Rangelevel];
-                if (p1.weapon == 2)
-                    p1.attackRange = weapon.weapon2range[saveData.weapon2Rangelevel];
-                if (p1.weapon == 3)
-                    p1.attackRange = weapon.weapon3range[saveData.weapon3Rangelevel];
-                if (p1.weapon == 4)
-                    p1.attackRange = weapon.weapon4range[saveData.weapon4Rangelevel];
-                if (p1.weapon == 5)
-                    p1.attackRange = weapon.weapon5range[saveData.weapon5Rangelevel];
+                if (player.weapon == 1)
+                    player.attackRange = weapon.weapon1range[saveData.weapon1Rangelevel];
+                if (player.weapon == 2)
+                    player.attackRange = weapon.weapon2range[saveData.weapon2Rangelevel];
+                if (player.weapon == 3)
+                    player.attackRange = weapon.weapon3range[saveData.weapon3Rangelevel];
+                if (player.weapon == 4)
+                    player.attackRange = weapon.weapon4range[saveData.weapon4Rangelevel];
+                if (player.weapon == 5)
+                    player.attackRange = weapon.weapon5range[saveData.weapon5Rangelevel];
             }
         }
 

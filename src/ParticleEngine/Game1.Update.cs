@@ -2043,7 +2043,7 @@ namespace ParticleEngine
                     }
 
                     camera.roll = player1.turnSpeed;
-                    camera.Update( cubeWorld1 );
+                    camera.Update( player1World );
 
                     manager.currentCameraPosition = player1.position;
                     manager.fogEnd = player1.siteDistance;
@@ -2097,7 +2097,7 @@ namespace ParticleEngine
                     }
 
                     camera.roll = player2.turnSpeed;
-                    camera.Update( cubeWorld2 );
+                    camera.Update( player2World );
 
                     manager.currentCameraPosition = player2.position;
                     manager.fogEnd = player2.siteDistance;
@@ -2151,7 +2151,7 @@ namespace ParticleEngine
                     }
 
                     camera.roll = player3.turnSpeed;
-                    camera.Update( cubeWorld3 );
+                    camera.Update( player3World );
 
                     manager.currentCameraPosition = player3.position;
                     manager.fogEnd = player3.siteDistance;
@@ -2205,7 +2205,7 @@ namespace ParticleEngine
                     }
 
                     camera.roll = player4.turnSpeed;
-                    camera.Update( cubeWorld4 );
+                    camera.Update( player4World );
 
                     manager.currentCameraPosition = player4.position;
                     manager.fogEnd = player4.siteDistance;
@@ -2222,22 +2222,22 @@ namespace ParticleEngine
 
                 manager.currentPlayerRotation = (float)Math.Atan2( direction.Y, direction.X );
 
-                cubeWorld1 = Matrix.CreateFromAxisAngle( Vector3.Up, -player1.turnSpeed ) * cubeWorld1;
-                cubeWorld1 *= Matrix.CreateTranslation( cubeWorld1.Forward * -player1.speed );
+                player1World = Matrix.CreateFromAxisAngle( Vector3.Up, -player1.turnSpeed ) * player1World;
+                player1World *= Matrix.CreateTranslation( player1World.Forward * -player1.speed );
 
-                cubeWorld2 = Matrix.CreateFromAxisAngle( Vector3.Up, -player2.turnSpeed ) * cubeWorld2;
-                cubeWorld2 *= Matrix.CreateTranslation( cubeWorld2.Forward * -player2.speed );
+                player2World = Matrix.CreateFromAxisAngle( Vector3.Up, -player2.turnSpeed ) * player2World;
+                player2World *= Matrix.CreateTranslation( player2World.Forward * -player2.speed );
 
-                cubeWorld3 = Matrix.CreateFromAxisAngle( Vector3.Up, -player3.turnSpeed ) * cubeWorld3;
-                cubeWorld3 *= Matrix.CreateTranslation( cubeWorld3.Forward * -player3.speed );
+                player3World = Matrix.CreateFromAxisAngle( Vector3.Up, -player3.turnSpeed ) * player3World;
+                player3World *= Matrix.CreateTranslation( player3World.Forward * -player3.speed );
 
-                cubeWorld4 = Matrix.CreateFromAxisAngle( Vector3.Up, -player4.turnSpeed ) * cubeWorld4;
-                cubeWorld4 *= Matrix.CreateTranslation( cubeWorld4.Forward * -player4.speed );
+                player4World = Matrix.CreateFromAxisAngle( Vector3.Up, -player4.turnSpeed ) * player4World;
+                player4World *= Matrix.CreateTranslation( player4World.Forward * -player4.speed );
 
-                player1.position = cubeWorld1.Translation;
-                player2.position = cubeWorld2.Translation;
-                player3.position = cubeWorld3.Translation;
-                player4.position = cubeWorld4.Translation;
+                player1.position = player1World.Translation;
+                player2.position = player2World.Translation;
+                player3.position = player3World.Translation;
+                player4.position = player4World.Translation;
 
                 foreach ( Player player in myPlayerList )
                 {
@@ -2382,16 +2382,16 @@ namespace ParticleEngine
                             player.position.X = 130;
 
                             if ( player.serial == 1 )
-                            cubeWorld1 *= Matrix.CreateTranslation( cubeWorld1.Forward * player1.speed );
+                            player1World *= Matrix.CreateTranslation( player1World.Forward * player1.speed );
 
                             if ( player.serial == 2 )
-                            cubeWorld2 *= Matrix.CreateTranslation( cubeWorld2.Forward * player2.speed );
+                            player2World *= Matrix.CreateTranslation( player2World.Forward * player2.speed );
 
                             if ( player.serial == 3 )
-                            cubeWorld3 *= Matrix.CreateTranslation( cubeWorld3.Forward * player3.speed );
+                            player3World *= Matrix.CreateTranslation( player3World.Forward * player3.speed );
 
                             if ( player.serial == 4 )
-                            cubeWorld4 *= Matrix.CreateTranslation( cubeWorld4.Forward * player4.speed );
+                            player4World *= Matrix.CreateTranslation( player4World.Forward * player4.speed );
                         }
 
                         if ( player.position.X < -150 )
@@ -2399,16 +2399,16 @@ namespace ParticleEngine
                             player.position.X = -150;
 
                             if ( player.serial == 1 )
-                            cubeWorld1 *= Matrix.CreateTranslation( cubeWorld1.Forward * player1.speed );
+                            player1World *= Matrix.CreateTranslation( player1World.Forward * player1.speed );
 
                             if ( player.serial == 2 )
-                            cubeWorld2 *= Matrix.CreateTranslation( cubeWorld2.Forward * player2.speed );
+                            player2World *= Matrix.CreateTranslation( player2World.Forward * player2.speed );
 
                             if ( player.serial == 3 )
-                            cubeWorld3 *= Matrix.CreateTranslation( cubeWorld3.Forward * player3.speed );
+                            player3World *= Matrix.CreateTranslation( player3World.Forward * player3.speed );
 
                             if ( player.serial == 4 )
-                            cubeWorld4 *= Matrix.CreateTranslation( cubeWorld4.Forward * player4.speed );
+                            player4World *= Matrix.CreateTranslation( player4World.Forward * player4.speed );
                         }
 
                         if ( player.position.Z > 130 )
@@ -2416,16 +2416,16 @@ namespace ParticleEngine
                             player.position.Z = 130;
 
                             if ( player.serial == 1 )
-                            cubeWorld1 *= Matrix.CreateTranslation( cubeWorld1.Forward * player1.speed );
+                            player1World *= Matrix.CreateTranslation( player1World.Forward * player1.speed );
 
                             if ( player.serial == 2 )
-                            cubeWorld2 *= Matrix.CreateTranslation( cubeWorld2.Forward * player2.speed );
+                            player2World *= Matrix.CreateTranslation( player2World.Forward * player2.speed );
 
                             if ( player.serial == 3 )
-                            cubeWorld3 *= Matrix.CreateTranslation( cubeWorld3.Forward * player3.speed );
+                            player3World *= Matrix.CreateTranslation( player3World.Forward * player3.speed );
 
                             if ( player.serial == 4 )
-                            cubeWorld4 *= Matrix.CreateTranslation( cubeWorld4.Forward * player4.speed );
+                            player4World *= Matrix.CreateTranslation( player4World.Forward * player4.speed );
                         }
 
                         if ( player.position.Z < -150 )
@@ -2433,16 +2433,16 @@ namespace ParticleEngine
                             player.position.Z = -150;
 
                             if ( player.serial == 1 )
-                            cubeWorld1 *= Matrix.CreateTranslation( cubeWorld1.Forward * player1.speed );
+                            player1World *= Matrix.CreateTranslation( player1World.Forward * player1.speed );
 
                             if ( player.serial == 2 )
-                            cubeWorld2 *= Matrix.CreateTranslation( cubeWorld2.Forward * player2.speed );
+                            player2World *= Matrix.CreateTranslation( player2World.Forward * player2.speed );
 
                             if ( player.serial == 3 )
-                            cubeWorld3 *= Matrix.CreateTranslation( cubeWorld3.Forward * player3.speed );
+                            player3World *= Matrix.CreateTranslation( player3World.Forward * player3.speed );
 
                             if ( player.serial == 4 )
-                            cubeWorld4 *= Matrix.CreateTranslation( cubeWorld4.Forward * player4.speed );
+                            player4World *= Matrix.CreateTranslation( player4World.Forward * player4.speed );
                         }
 
                         foreach ( Foliage foliage in myFoliageList )
@@ -2450,13 +2450,13 @@ namespace ParticleEngine
                             if ( Vector2.Distance( new Vector2( player.position.X, player.position.Z ), new Vector2( foliage.position.X, foliage.position.Z ) ) < foliage.boundingSize )
                             {
                                 if (player.serial == 1)
-                                cubeWorld1 *= Matrix.CreateTranslation(cubeWorld1.Forward * player1.speed);
+                                player1World *= Matrix.CreateTranslation(player1World.Forward * player1.speed);
                                 if ( player.serial == 2 )
-                                    cubeWorld2 *= Matrix.CreateTranslation( cubeWorld2.Forward * player2.speed );
+                                    player2World *= Matrix.CreateTranslation( player2World.Forward * player2.speed );
                                 if ( player.serial == 3 )
-                                    cubeWorld3 *= Matrix.CreateTranslation( cubeWorld3.Forward * player3.speed );
+                                    player3World *= Matrix.CreateTranslation( player3World.Forward * player3.speed );
                                 if ( player.serial == 4 )
-                                    cubeWorld4 *= Matrix.CreateTranslation( cubeWorld4.Forward * player4.speed );
+                                    player4World *= Matrix.CreateTranslation( player4World.Forward * player4.speed );
                             }
                         }
                     }

@@ -39,7 +39,7 @@ namespace ParticleEngine
         private Camera camera = new Camera();
         private Viewport viewport;
 
-        Matrix cubeWorld1, cubeWorld2, cubeWorld3, cubeWorld4,coneWorld;
+        Matrix player1World, player2World, player3World, player4World,coneWorld;
 
         private string cameraModeString;
 
@@ -212,10 +212,10 @@ namespace ParticleEngine
             viewport = GraphicsDevice.Viewport;
 
 
-            cubeWorld1 = Matrix.CreateTranslation(new Vector3(28, 0, -150));
-            cubeWorld2 = Matrix.CreateTranslation(new Vector3(18, 0, -150));
-            cubeWorld3 = Matrix.CreateTranslation(new Vector3(38, 0, -150));
-            cubeWorld4 = Matrix.CreateTranslation(new Vector3(48, 0, -150));
+            player1World = Matrix.CreateTranslation(new Vector3(28, 0, -150));
+            player2World = Matrix.CreateTranslation(new Vector3(18, 0, -150));
+            player3World = Matrix.CreateTranslation(new Vector3(38, 0, -150));
+            player4World = Matrix.CreateTranslation(new Vector3(48, 0, -150));
             coneWorld = Matrix.Identity;
 
 
