@@ -112,7 +112,7 @@ namespace ParticleEngine
 
                             enemyUnit.rotation += difference2;
 
-                            //移動アニメーション
+                            //walk animation
                             if (enemyUnit.frameTimer > enemyUnit.frameThreshold)
                             {
                                 if (enemyUnit.frameTimer > 0)
@@ -166,7 +166,7 @@ namespace ParticleEngine
                             enemyUnit.position.X += (float)Math.Sin(enemyUnit.rotation) * enemyUnit.speed;
                             enemyUnit.position.Z += (float)Math.Cos(enemyUnit.rotation) * enemyUnit.speed;
 
-                            //移動アニメーション
+                            //walk animation
                             if (enemyUnit.frameTimer > enemyUnit.frameThreshold)
                             {
                                 if (enemyUnit.frameTimer > 0)
@@ -291,7 +291,7 @@ namespace ParticleEngine
                                         myEnemyBulletList.Add(enemyBullet);
                                     }
                                 }
-                                //firing stunkernel towards player
+                                //firing assault rifle towards player
                                 else if (enemyUnit.weapon == 2)
                                 {
                                     enemyBullet = new EnemyBullet();
@@ -310,7 +310,7 @@ namespace ParticleEngine
                                     enemyBullet.position.Z = enemyUnit.position.Z;
                                     myEnemyBulletList.Add(enemyBullet);
                                 }
-                                //firing scarab towards player
+                                //firing shock gun towards player
                                 else if (enemyUnit.weapon == 3)
                                 {
                                     enemyBullet = new EnemyBullet();
@@ -329,7 +329,7 @@ namespace ParticleEngine
                                     enemyBullet.position.Z = enemyUnit.position.Z;
                                     myEnemyBulletList.Add(enemyBullet);
                                 }
-                                //firing sporebane towards player
+                                //firing laser towards player
                                 else if (enemyUnit.weapon == 4)
                                 {
                                     enemyBullet = new EnemyBullet();
@@ -403,7 +403,7 @@ namespace ParticleEngine
                                 
                             }
 
-                            //移動アニメーション
+                            //walk animation
                             if (enemyUnit.frameTimer > enemyUnit.frameThreshold)
                             {
                                 if (enemyUnit.frameTimer > 0)

@@ -69,7 +69,7 @@ namespace ParticleEngine
             level.currentItem = 0;
             level.levelBase = level.level1;
 
-            for (int i = 0; i < 2500; i++)
+            for (int i = 0; i < level.levelBase.Length; i++)
             {
                 int tempRange = randomizer.Next(0, 15);
                 if (tempRange > 10) level.levelBase[i] = 0;
@@ -86,7 +86,7 @@ namespace ParticleEngine
                 if (tempRange == 10) level.levelBase[i] = 14;
             }
 
-            for (int i = 0; i < 2500; i++)
+            for (int i = 0; i < level.levelBase.Length; i++)
             {
                 int EnemyRng = randomizer.Next(1, 200);
                 if (saveData.level == 1)
