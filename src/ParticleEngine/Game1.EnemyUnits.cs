@@ -622,9 +622,9 @@ namespace ParticleEngine
                 //check for trigger
                 if (manager.gameTurn == 2)
                 {
-                    foreach (EnemyUnit EnemyUnit in myEnemyUnitList)
+                    foreach (EnemyUnit enemyUnit in myEnemyUnitList)
                     {
-                        if (EnemyUnit.serial == enemyScan.serial)
+                        if (enemyUnit.serial == enemyScan.serial)
                         {
                             foreach (Player player in myPlayerList)
                             {
@@ -632,11 +632,11 @@ namespace ParticleEngine
                                                      new Vector2(player.position.X, player.position.Z)) < enemyScan.size &&
                                                      player.isAlive)
                                 {
-                                    EnemyUnit.disengageTimer = 0;
-                                    if (EnemyUnit.AI != 4 && EnemyUnit.AI != 6)
+                                    enemyUnit.disengageTimer = 0;
+                                    if (enemyUnit.AI != 4 && enemyUnit.AI != 6)
                                     {
-                                        EnemyUnit.AI = 3;
-                                        EnemyUnit.targetPlayer = player.serial;
+                                        enemyUnit.AI = 3;
+                                        enemyUnit.targetPlayer = player.serial;
                                         myEnemyScanDeleteList.Add(enemyScan);
                                     }
                                 }

@@ -17,29 +17,29 @@ namespace ParticleEngine
             //Generates scan rings periodically
             if (manager.gameTurn  == 1)
             {
-                foreach (Player Player in myPlayerList)
+                foreach (Player player in myPlayerList)
                 {
 
-                    if (Player.isAlive == true)
+                    if (player.isAlive == true)
                     {
-                        if (Player.isMoving == true)
+                        if (player.isMoving == true)
                         {
-                            Player.targetNumber = 0;
-                            Player.isAttacking = false;
+                            player.targetNumber = 0;
+                            player.isAttacking = false;
                         }
 
-                        if (Player.isMoving == false)
+                        if (player.isMoving == false)
                         {
-                            Player.scanTimer++;
+                            player.scanTimer++;
 
-                            if (Player.scanTimer >= Player.scanThreshold)
+                            if (player.scanTimer >= player.scanThreshold)
                             {
-                                Player.scanTimer = 0;
+                                player.scanTimer = 0;
                                 playerScan = new PlayerScan();
-                                playerScan.serial = Player.serial;
-                                playerScan.range = Player.attackRange;                                                                
-                                playerScan.position = Player.position;
-                                Vector2 spriteRelation = new Vector2(Player.position.X, Player.position.Z) - new Vector2(Player.lastCameraPosition.X, Player.lastCameraPosition.Z);
+                                playerScan.serial = player.serial;
+                                playerScan.range = player.attackRange;                                                                
+                                playerScan.position = player.position;
+                                Vector2 spriteRelation = new Vector2(player.position.X, player.position.Z) - new Vector2(player.lastCameraPosition.X, player.lastCameraPosition.Z);
                                 float direction = (float)Math.Atan2(spriteRelation.X, spriteRelation.Y);
                                 playerScan.direction = direction;
                                 myPlayerScanList.Add(playerScan);
@@ -76,23 +76,23 @@ namespace ParticleEngine
 
 
                 //targetting
-                foreach (EnemyUnit EnemyUnit in myEnemyUnitList)
+                foreach (EnemyUnit enemyUnit in myEnemyUnitList)
                 {
 
-                    if (Vector2.Distance(new Vector2(playerScan.position.X, playerScan.position.Z), new Vector2(EnemyUnit.position.X, EnemyUnit.position.Z)) < playerScan.size)
+                    if (Vector2.Distance(new Vector2(playerScan.position.X, playerScan.position.Z), new Vector2(enemyUnit.position.X, enemyUnit.position.Z)) < playerScan.size)
                     {
-                        if (EnemyUnit.isAlive == true)
+                        if (enemyUnit.isAlive == true)
                         {          
                             //check which ship hit it
-                            foreach (Player Player in myPlayerList)
+                            foreach (Player player in myPlayerList)
                             {
-                                if (Player.serial == playerScan.serial && Player.state != "Inactive")
+                                if (player.serial == playerScan.serial && player.state != "Inactive")
                                 {
                                     //target activated
-                                    Player.state = "Engaged";
-                                    Player.timeOutTimer = 0;
-                                    Player.targetNumber = EnemyUnit.serial;
-                                    Player.isAttacking = true;
+                                    player.state = "Engaged";
+                                    player.timeOutTimer = 0;
+                                    player.targetNumber = enemyUnit.serial;
+                                    player.isAttacking = true;
                                     myPlayerScanDeleteList.Add(playerScan);
                                 }                                
                             }
@@ -103,103 +103,103 @@ namespace ParticleEngine
 
 
             //shot timeout and attack
-            foreach (Player Player in myPlayerList)
+            foreach (Player player in myPlayerList)
             {
 
 
-                Player.timeOutTimer++;
+                player.timeOutTimer++;
                 //target timed out
                 
-                if (Player.timeOutTimer > Player.timeOutThreshold)
+                if (player.timeOutTimer > player.timeOutThreshold)
                 {                    
-                    Player.isAttacking = false;
-                    Player.targetNumber = 0;
+                    player.isAttacking = false;
+                    player.targetNumber = 0;
                 }               
 
-                Player.fireTimer++;
-                if (Player.fireTimer > Player.fireThreshold)
+                player.fireTimer++;
+                if (player.fireTimer > player.fireThreshold)
                 {
-                    if (Player.isAttacking == true && Player.isAlive == true && Player.timeUnits > 0)
+                    if (player.isAttacking == true && player.isAlive == true && player.timeUnits > 0)
                     {
-                        foreach (EnemyUnit EnemyUnit in myEnemyUnitList)
+                        foreach (EnemyUnit enemyUnit in myEnemyUnitList)
                         {
 
-                            if (Player.targetNumber == EnemyUnit.serial)
+                            if (player.targetNumber == enemyUnit.serial)
                             {
 
-                                if (EnemyUnit.isAlive == true)
+                                if (enemyUnit.isAlive == true)
                                 {
                                     //convert direction for bullet creator and ball mover
-                                    if (Vector2.Distance(new Vector2(Player.position.X, Player.position.Z), new Vector2(EnemyUnit.position.X, EnemyUnit.position.Z)) < Player.attackRange)
+                                    if (Vector2.Distance(new Vector2(player.position.X, player.position.Z), new Vector2(enemyUnit.position.X, enemyUnit.position.Z)) < player.attackRange)
                                     {
-                                        Vector2 spriteRelation = new Vector2(Player.position.X, Player.position.Z) - new Vector2(EnemyUnit.position.X, EnemyUnit.position.Z);
+                                        Vector2 spriteRelation = new Vector2(player.position.X, player.position.Z) - new Vector2(enemyUnit.position.X, enemyUnit.position.Z);
                                         float direction = (float)Math.Atan2(spriteRelation.Y, spriteRelation.X);    
                                         
                                         //calculate axis rotation and rotation matrixes                                                        
                                         //rotate ship towards target                                    
-                                        if (Player.serial == 1)
+                                        if (player.serial == 1)
                                             player1World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player1.position);
-                                        if (Player.serial == 2)
+                                        if (player.serial == 2)
                                             player2World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player2.position);
-                                        if (Player.serial == 3)
+                                        if (player.serial == 3)
                                             player3World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player3.position);
-                                        if (Player.serial == 4)
+                                        if (player.serial == 4)
                                             player4World = Matrix.CreateRotationY(-direction - 1.57f) * Matrix.CreateTranslation(player4.position);
 
-                                        Player.fireTimer = 0;
+                                        player.fireTimer = 0;
 
                                         //create weaponfire                                                                
-                                        if (Player.weapon == 1)
+                                        if (player.weapon == 1)
                                         {
-                                            if (Player.serial == 1 && saveData.player1ammo[Player.weapon] >= 10)
+                                            if (player.serial == 1 && saveData.player1ammo[player.weapon] >= 10)
                                             {
-                                                saveData.player1ammo[Player.weapon] -= 10;    
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player1ammo[player.weapon] -= 10;    
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
-                                            if (Player.serial == 2 && saveData.player2ammo[Player.weapon] >= 10)
+                                            if (player.serial == 2 && saveData.player2ammo[player.weapon] >= 10)
                                             {            
-                                                saveData.player2ammo[Player.weapon] -= 10;    
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player2ammo[player.weapon] -= 10;    
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
-                                            if (Player.serial == 3 && saveData.player3ammo[Player.weapon] >= 10)
+                                            if (player.serial == 3 && saveData.player3ammo[player.weapon] >= 10)
                                             {           
-                                                saveData.player3ammo[Player.weapon] -= 10;   
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player3ammo[player.weapon] -= 10;   
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
-                                            if (Player.serial == 4 && saveData.player4ammo[Player.weapon] >= 10)
+                                            if (player.serial == 4 && saveData.player4ammo[player.weapon] >= 10)
                                             {           
-                                                saveData.player4ammo[Player.weapon] -= 10;   
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player4ammo[player.weapon] -= 10;   
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
                                         }
                                         else
                                         {
-                                            if (Player.serial == 1 && saveData.player1ammo[Player.weapon] >= 1)
+                                            if (player.serial == 1 && saveData.player1ammo[player.weapon] >= 1)
                                             {
-                                                saveData.player1ammo[Player.weapon] -= 1;  
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player1ammo[player.weapon] -= 1;  
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
-                                            if (Player.serial == 2 && saveData.player2ammo[Player.weapon] >= 1)
+                                            if (player.serial == 2 && saveData.player2ammo[player.weapon] >= 1)
                                             {
-                                                saveData.player2ammo[Player.weapon] -= 1;  
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player2ammo[player.weapon] -= 1;  
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
-                                            if (Player.serial == 3 && saveData.player3ammo[Player.weapon] >= 1)
+                                            if (player.serial == 3 && saveData.player3ammo[player.weapon] >= 1)
                                             {
-                                                saveData.player3ammo[Player.weapon] -= 1;  
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player3ammo[player.weapon] -= 1;  
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
-                                            if (Player.serial == 4 && saveData.player4ammo[Player.weapon] >= 1)
+                                            if (player.serial == 4 && saveData.player4ammo[player.weapon] >= 1)
                                             {
-                                                saveData.player4ammo[Player.weapon] -= 1;  
-                                                createPlayerBullet(Player.weapon, -direction - 1.57f, Player.serial); //launch mechanic
+                                                saveData.player4ammo[player.weapon] -= 1;  
+                                                createPlayerBullet(player.weapon, -direction - 1.57f, player.serial); //launch mechanic
                                             }
                                         }
                                     }
-                                    else if (Vector2.Distance(new Vector2(Player.position.X, Player.position.Z), new Vector2(EnemyUnit.position.X, EnemyUnit.position.Z)) >= Player.attackRange)
+                                    else if (Vector2.Distance(new Vector2(player.position.X, player.position.Z), new Vector2(enemyUnit.position.X, enemyUnit.position.Z)) >= player.attackRange)
                                     {
-                                        Player.isAttacking = false;
-                                        Player.targetNumber = 0;
+                                        player.isAttacking = false;
+                                        player.targetNumber = 0;
                                     }
                                 }                                
                             }
